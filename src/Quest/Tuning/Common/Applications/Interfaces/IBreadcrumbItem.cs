@@ -1,0 +1,11 @@
+using System.Collections;
+
+namespace Quest.Tuning.Common.Applications.Interfaces
+{
+    public interface IBreadcrumbItem : IBreadcrumbInfo
+    {
+        IList BreadcrumbSubItemList { get; }
+
+        IBreadcrumbItem RebuildBreadcrumbItem();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quest.Tuning.Common.Applications.Interfaces
+{
+    public interface IDeletableBreadcrumbInfo : IBreadcrumbInfo
+    {
+        bool Deleted { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Quest.Tuning.Common.Applications.Tab
+{
+    public delegate void DTabShowAction(bool aIsFirstTime);
+}

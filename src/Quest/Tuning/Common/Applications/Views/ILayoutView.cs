@@ -1,0 +1,12 @@
+using System.Windows;
+using System.Waf.Applications;
+
+namespace Quest.Tuning.Common.Applications.Views
+{
+    public interface ILayoutView : IView
+    {
+        void SaveLayout();
+
+        void LoadLayout();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Torritix.Tuning.Common.Applications.Tab
+{
+    using System;
+
+    public class TabDeletedEventArgs:EventArgs
+    {
+    }
+}
