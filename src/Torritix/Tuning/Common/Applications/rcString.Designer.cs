@@ -286,7 +286,8 @@ namespace Torritix.Tuning.Common.Applications {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Client:.
+        ///   Looks up a localized string similar to {0} {1}
+        ///.
         /// </summary>
         internal static string MessageToDisp {
             get {
@@ -403,7 +404,7 @@ namespace Torritix.Tuning.Common.Applications {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Case ID:.
+        ///   Looks up a localized string similar to Case ID: {0}.
         /// </summary>
         internal static string SuppBundleCaseID_CASE {
             get {
@@ -412,7 +413,7 @@ namespace Torritix.Tuning.Common.Applications {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SR:.
+        ///   Looks up a localized string similar to SR: {0}.
         /// </summary>
         internal static string SuppBundleCaseID_SR {
             get {
@@ -466,7 +467,7 @@ namespace Torritix.Tuning.Common.Applications {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to SupportInformation.zip.
+        ///   Looks up a localized string similar to {0}SupportInformation.zip.
         /// </summary>
         internal static string ZipFileName {
             get {

@@ -59,7 +59,7 @@ namespace Torritix.Tuning.Common.Applications.Tab
             {
                 if (FSelectedTabItem != value)
                 {
-                    if (!FSelectedTabItemChangedDelayTimer.Enabled)
+                    if (FSelectedTabItemChangedDelayTimer == null || !FSelectedTabItemChangedDelayTimer.Enabled)
                         FPrevTabItem = FSelectedTabItem;
 
                     FSelectedTabItem = value;
@@ -123,7 +123,8 @@ namespace Torritix.Tuning.Common.Applications.Tab
 
         public void RaiseSelectItemChanged()
         {
-            FSelectedTabItemChangedDelayTimer.Enabled = false;
+            if (FSelectedTabItemChangedDelayTimer != null)
+                FSelectedTabItemChangedDelayTimer.Enabled = false;
             if (FPrevTabItem != null && FPrevTabItem != FSelectedTabItem)
             {
                 ((TabItem)FPrevTabItem).IsSelected = false;

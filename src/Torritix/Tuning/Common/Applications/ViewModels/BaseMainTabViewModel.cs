@@ -3,7 +3,6 @@ using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
-using Torritix.Tuning.Common.Applications.Properties;
 using Torritix.Tuning.Common.Applications.Tab;
 using Torritix.Tuning.Common.Applications.Views;
 using Torritix.Tuning.Common.Applications.DataModels;

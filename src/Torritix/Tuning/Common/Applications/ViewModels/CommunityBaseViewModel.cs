@@ -4,12 +4,9 @@ using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using System.Windows.Input;
 using Torritix.Tuning.Common.Applications.Views;
-using Torritix.Tuning.Common.Business.HTMLHelp;
 using Torritix.Tuning.Common.Foundation.Report;
 using System.Waf.Applications;
 using System.Windows;
-using Torritix.Tuning.Common.Applications.Properties;
-using System.Windows.Controls;
 
 namespace Torritix.Tuning.Common.Applications.ViewModels
 {

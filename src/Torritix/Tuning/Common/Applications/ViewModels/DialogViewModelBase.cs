@@ -7,8 +7,6 @@ using System.Waf.Applications.Services;
 using Torritix.Tuning.Common.Foundation;
 using Torritix.Tuning.Common.Foundation.Report;
 using System.Collections.Generic;
-using Torritix.Tuning.Common.Applications.Properties;
-using Torritix.Tuning.Common.UserSetting;
 
 namespace Torritix.Tuning.Common.Applications.ViewModels
 {

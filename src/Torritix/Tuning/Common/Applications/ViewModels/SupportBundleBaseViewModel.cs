@@ -1,7 +1,6 @@
 using System.ComponentModel.Composition;
 using System.Linq.Expressions;
 using System.Windows.Input;
-using Torritix.Tuning.Common.Applications.Properties;
 using Torritix.Tuning.Common.Applications.Views;
 using System.Waf.Applications;
 using System.Windows;

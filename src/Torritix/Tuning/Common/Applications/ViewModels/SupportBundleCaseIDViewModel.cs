@@ -6,7 +6,6 @@ using Torritix.Tuning.Common.Applications.DataModels;
 using System.Waf.Applications.Services;
 using Torritix.Tuning.Common.Foundation;
 using Torritix.Tuning.Common.Foundation.Report;
-using Torritix.Tuning.Common.Applications.Properties;
 using System.Windows;
 
 namespace Torritix.Tuning.Common.Applications.ViewModels
