@@ -350,7 +350,7 @@ namespace Torritix.Tuning.Common.Applications {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The file is read-Only, please select another File Name..
+        ///   Looks up a localized string similar to The file &apos;{0}&apos; is read-Only, please select another File Name..
         /// </summary>
         internal static string ReadOnlyFile {
             get {
