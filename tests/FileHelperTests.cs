@@ -20,14 +20,14 @@ namespace Torritix.Tests
             public bool ShowYesNoQuestion(object owner, string title, string message) { Asked.Add(message); return Yes; }
             public bool ShowYesNoWarning(object owner, string title, string message) { Asked.Add(message); return Yes; }
 
-            public void ShowMessage(object owner, string message) => throw new NotImplementedException();
-            public void ShowMessage(object owner, string aTitil, string message) => throw new NotImplementedException();
-            public void ShowWarning(object owner, string message) => throw new NotImplementedException();
-            public void ShowWarning(object owner, string aTitil, string message) => throw new NotImplementedException();
-            public void ShowError(object owner, string message) => throw new NotImplementedException();
-            public void ShowError(object owner, string aTitile, string message) => throw new NotImplementedException();
-            public bool? ShowQuestion(object owner, string message) => throw new NotImplementedException();
-            public bool ShowYesNoQuestion(object owner, string message) => throw new NotImplementedException();
+            public void ShowMessage(object owner, string message) => throw new NotSupportedException();
+            public void ShowMessage(object owner, string aTitil, string message) => throw new NotSupportedException();
+            public void ShowWarning(object owner, string message) => throw new NotSupportedException();
+            public void ShowWarning(object owner, string aTitil, string message) => throw new NotSupportedException();
+            public void ShowError(object owner, string message) => throw new NotSupportedException();
+            public void ShowError(object owner, string aTitile, string message) => throw new NotSupportedException();
+            public bool? ShowQuestion(object owner, string message) => throw new NotSupportedException();
+            public bool ShowYesNoQuestion(object owner, string message) => throw new NotSupportedException();
         }
 
         private readonly string FFolder = Path.Combine(Path.GetTempPath(), "torritix-filehelper-" + Guid.NewGuid().ToString("N"));

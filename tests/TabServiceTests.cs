@@ -111,14 +111,14 @@ namespace Torritix.Tests
                 return null;
             }
 
-            public bool CheckAccess() => throw new NotImplementedException();
-            public void DoEvents() => throw new NotImplementedException();
-            public void ApplicationShutdown() => throw new NotImplementedException();
-            public void BeginInvoke(Delegate aMethod) => throw new NotImplementedException();
-            public void BeginInvoke(Delegate aMethod, params object[] aArgs) => throw new NotImplementedException();
-            public void BeginInvoke(Delegate aMethod, object aArg) => throw new NotImplementedException();
-            public object Invoke(Delegate aMethod, params object[] aArgs) => throw new NotImplementedException();
-            public object Invoke(Delegate aMethod, object aArg) => throw new NotImplementedException();
+            public bool CheckAccess() => throw new NotSupportedException();
+            public void DoEvents() => throw new NotSupportedException();
+            public void ApplicationShutdown() => throw new NotSupportedException();
+            public void BeginInvoke(Delegate aMethod) => throw new NotSupportedException();
+            public void BeginInvoke(Delegate aMethod, params object[] aArgs) => throw new NotSupportedException();
+            public void BeginInvoke(Delegate aMethod, object aArg) => throw new NotSupportedException();
+            public object Invoke(Delegate aMethod, params object[] aArgs) => throw new NotSupportedException();
+            public object Invoke(Delegate aMethod, object aArg) => throw new NotSupportedException();
         }
     }
 }
