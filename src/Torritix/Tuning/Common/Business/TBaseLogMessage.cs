@@ -66,7 +66,10 @@ namespace Torritix.Tuning.Common.Business
             lock (FLock)
             {
                 string lLogFile = TBaseCommon.GetLogDirectory() + C_LogFileName;
-                File.WriteAllText(aFileName, File.Exists(lLogFile) ? File.ReadAllText(lLogFile) : string.Empty);
+                if (File.Exists(lLogFile))
+                    File.Copy(lLogFile, aFileName, true);
+                else
+                    File.WriteAllText(aFileName, string.Empty);
             }
         }
 
