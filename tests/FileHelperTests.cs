@@ -106,6 +106,8 @@ namespace Torritix.Tests
             Assert.Contains("name is empty", lMessage);
             Assert.Equal(PathValidateResult.WarnPopWarnWindow, FHelper.CheckDirectoryAndFileNameInvalid("out.txt", CheckDirectory.Write, null, out lMessage));
             Assert.Contains("Path is invalid", lMessage);
+            Assert.Equal(PathValidateResult.ErrorPopErrorWindow, FHelper.CheckDirectoryAndFileNameInvalid(FFolder + Path.DirectorySeparatorChar + "bad\0name.txt", CheckDirectory.Write, null, out lMessage));
+            Assert.Equal("bad\0name.txt\r\n The file name is invalid", lMessage);
 
             Assert.Equal(PathValidateResult.ErrorPopErrorWindow, Check(Path.Combine("missing", "in.txt"), CheckDirectory.Read, out lMessage));
             Assert.NotNull(lMessage);

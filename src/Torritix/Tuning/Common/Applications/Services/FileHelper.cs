@@ -220,17 +220,17 @@ namespace Torritix.Tuning.Common.Applications.Services
             // fails. The name without its extension must not be blank after trimming, so "C:\Data\
             // .txt" warns. No character of that name may appear in Path.GetInvalidFileNameChars.
             aErrMsg = null;
-            if (Path.HasExtension(aPathString) == false)
-            {
-                aErrMsg = aPathString + "\r\n The file name extension is missing.";
-                return PathValidateResult.ErrorPopErrorWindow; 
-            }
             #region
             char[] Invalidchars = Path.GetInvalidFileNameChars();
             try
             {
-                // Path.GetFileNameWithoutExtension throws on characters invalid in a path, and
-                // that case ends in the catch below with a generic invalid-name message.
+                // Path.HasExtension and Path.GetFileNameWithoutExtension throw on characters invalid
+                // in a path, and that case ends in the catch below with a generic invalid-name message.
+                if (Path.HasExtension(aPathString) == false)
+                {
+                    aErrMsg = aPathString + "\r\n The file name extension is missing.";
+                    return PathValidateResult.ErrorPopErrorWindow; 
+                }
                 string FileName = Path.GetFileNameWithoutExtension(aPathString);
                 if (string.IsNullOrEmpty(FileName.Trim()))
                 {
