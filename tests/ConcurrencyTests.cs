@@ -61,6 +61,8 @@ namespace Torritix.Tests
 
             Assert.False(lModule.ConcurrentAdd("T1", lFirst));
             Assert.False(lModule.ConcurrentAdd(Keys("T2", "T1"), lSecond));
+            // a group refused before a group that is free refuses the whole request
+            Assert.False(lModule.ConcurrentAdd(new List<List<string>> { Keys("T1"), Keys("T3") }, lSecond));
             Assert.True(lModule.ConcurrentNoHit("T2", lFirst));
             Assert.True(lModule.ConcurrentHit("T1", lFirst));
 

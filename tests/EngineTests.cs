@@ -87,10 +87,10 @@ namespace Torritix.Tests
         }
 
         [Fact]
-        public void LoadingStartsTheEngineThroughTheSharedQSOIInvokingWhenCheckAccessSaysTrue()
+        public void LoadingStartsTheEngineThroughTheSharedQSOIInvokingWhenCheckAccessSaysFalse()
         {
             CompositionContainer lContainer = NewContainer();
-            Sync.Access = true;
+            Sync.Access = false;
             IntPtr lEngine = lContainer.GetExportedValue<TWpfSQLTuningBaseCOMWrapper>()
                 .LoadEngine(TBaseCommon.ProductModule.SQLRewrite, Hear("progress"), Hear("complete"), Hear("lost"));
 
@@ -100,10 +100,10 @@ namespace Torritix.Tests
                 "progress " + lEngine + " The SQLRewrite engine is connected to window 42.", "DoEvents",
                 "complete " + lEngine + " The SQLRewrite engine is ready." }, Log);
 
-            // a second wrapper, through the same QSOI (which took the one service), loads directly;
-            // each load makes its channel from the caller's control, here with no window
+            // a second wrapper, through the same QSOI (which took the one service), loads directly
+            // on the UI thread; each load makes its channel from the caller's control, here with no window
             Log.Clear();
-            Sync.Access = false;
+            Sync.Access = true;
             Window.Current = IntPtr.Zero;
             IntPtr lLost = lContainer.GetExportedValue<TWpfSQLTuningBaseCOMWrapper>()
                 .LoadEngine(TBaseCommon.ProductModule.PlanControl, Hear("progress"), Hear("complete"), Hear("lost"));

@@ -70,7 +70,7 @@ namespace Torritix.Tests
         }
 
         [Fact]
-        public void DeletingAsksTabDeletingRemovesTheTabAndSelectsTheOneBefore()
+        public void DeletingAsksTabDeletingRemovesTheTabAndSelectsTheOneBeforeTheSelectedOne()
         {
             var lService = new CallerTabs();
             foreach (string lTag in new[] { "A", "B", "C", "D" })
@@ -89,8 +89,9 @@ namespace Torritix.Tests
 
             Assert.Equal(new[] { "2 C", "0 A" }, lDeleted);
             Assert.Equal(new object[] { "B", "D" }, lService.TabItems.Select(t => t.Tag));
-            Assert.Equal("B", lService.SelectedTabItem.Tag);
-            Assert.True(lService.FindTabItem("B").IsSelected);
+            // deleting a tab that is not the selected one keeps the selection
+            Assert.Equal("D", lService.SelectedTabItem.Tag);
+            Assert.True(lService.FindTabItem("D").IsSelected);
         }
 
         private class CallerTabs : DeletableTabService

@@ -35,7 +35,7 @@ namespace Quest.Tuning.Common.Applications
             this.FWpfErrHandlerService = aWpfErrHandlerService;
         }
 
-        ~TWpfDispatcher()
+        public void Shutdown()
         {
             this.FContainer.ReleaseExport<ISynchronizationService>(this.FSynchronizationService);
             this.FSynchronizationService = null;

@@ -33,12 +33,13 @@ namespace Quest.Tuning.Common.Applications
             this.FSynchronizationService = this.FContainer.GetExport<ISynchronizationService>();         
         }
 
-        ~TWpfQSOI()
+        public void Shutdown()
         {
             this.FContainer.ReleaseExport(this.FSynchronizationService);
             this.FSynchronizationService = null;
 
-            this.FContainer.ReleaseExport<ICopyDataControl>(this.FCopyDataControl);
+            if (this.FCopyDataControl != null)
+                this.FContainer.ReleaseExport<ICopyDataControl>(this.FCopyDataControl);
             this.FCopyDataControl = null;
         }
 
@@ -63,7 +64,7 @@ namespace Quest.Tuning.Common.Applications
 
             if (this.FSynchronizationService != null)
             {
-                if (this.FSynchronizationService.Value.CheckAccess())
+                if (!this.FSynchronizationService.Value.CheckAccess())
                 {
                     Func< TBaseCommon.ProductModule, EngineEventHandler , EngineEventHandler , EngineEventHandler , IntPtr> loT =
                         this.LoadEngine;

@@ -28,7 +28,7 @@ namespace Quest.Tuning.Common.Applications
             
         }
 
-        ~TWpfSQLTuningBaseCOMWrapper()
+        public void Shutdown()
         {
             this.FContainer.ReleaseExport<TWpfQSOI>(this.FWpfQSOI);
             this.FWpfQSOI = null;

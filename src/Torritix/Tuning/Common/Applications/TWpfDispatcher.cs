@@ -25,7 +25,7 @@ namespace Torritix.Tuning.Common.Applications
             FWpfErrHandlerService = aWpfErrHandlerService;
         }
 
-        ~TWpfDispatcher()
+        public void Shutdown()
         {
             FContainer.ReleaseExport(FSynchronizationService);
             FSynchronizationService = null;

@@ -57,7 +57,7 @@ namespace Torritix.Tuning.Common.Applications
 
             if (FSynchronizationService != null)
             {
-                if (FSynchronizationService.Value.CheckAccess())
+                if (!FSynchronizationService.Value.CheckAccess())
                 {
                     Func<TBaseCommon.ProductModule, EngineEventHandler, EngineEventHandler, EngineEventHandler, IntPtr> lmethod = base.LoadEngine;
                     result = (IntPtr)FSynchronizationService.Value.Invoke(lmethod, aModule, aOnProgress, aOnComplete,

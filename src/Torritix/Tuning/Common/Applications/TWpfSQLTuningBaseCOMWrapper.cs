@@ -20,7 +20,7 @@
                 FContainer = aContainer;
             }
 
-            ~TWpfSQLTuningBaseCOMWrapper()
+            public void Shutdown()
             {
                 FContainer.ReleaseExport(FWpfQSOI);
                 FWpfQSOI = null;

@@ -103,7 +103,9 @@ namespace Torritix.Tuning.Common.Applications.Services
                     {
                         lconcurrents = new List<TConcurrentSearchingObj>(0);
                         lconcurrents.Add(new TConcurrentSearchingObj(new TConcurrentObj(aKeys, aProcessing, null), aConAction));
-                        result = FConcurrentProcessor.ConcurrentManipulation(ref lconcurrents);
+                        ConcurrentSearchingRtn lrtn = FConcurrentProcessor.ConcurrentManipulation(ref lconcurrents);
+                        if (lrtn != ConcurrentSearchingRtn.Succeed)
+                            result = lrtn;
                     }
                     break;
             }

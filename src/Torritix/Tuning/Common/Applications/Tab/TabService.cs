@@ -260,7 +260,8 @@ namespace Torritix.Tuning.Common.Applications.Tab
                 TabDeleted(this, new TabDeletedEventArgs(LTabIndex, LTabTag));
             }
             int LIndex = (LTabIndex - 1) < 0 ? 0 : (LTabIndex - 1);
-            SelectedTabItem = TabItems.ElementAtOrDefault<ITabItem>(LIndex);
+            if (!TabItems.Contains(SelectedTabItem))
+                SelectedTabItem = TabItems.ElementAtOrDefault<ITabItem>(LIndex);
         }
     }
 
