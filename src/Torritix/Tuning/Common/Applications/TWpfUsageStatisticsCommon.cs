@@ -5,7 +5,7 @@ namespace Torritix.Tuning.Common.Applications
 {
     public class TWpfUsageStatisticsCommon
     {
-        public static Double DEFAULT_INT_FOR_IGNORE = -2147483648;
+        public static Double DEFAULT_INT_FOR_IGNORE = Int32.MinValue;
         public static String[] C_AlphabetOrder = new String[] { "(a)", "(b)", "(c)", "(d)", "(e)", "(f)", "(g)", "(h)", "(i)", "(j)", "(k)", "(l)", "(m)", "(n)", "(o)", "(p)", "(q)", "(r)", "(s)", "(t)", "(u)", "(v)", "(w)", "(x)", "(y)", "(z)" };
         public static String C_Space = " ";
 

@@ -109,11 +109,10 @@ namespace Torritix.Tuning.Common.Applications.Tab
         }
         private void EndInternalSelect()
         {
-            int LTemp = 0;
             --FInternalSelect;
 
-            if(FInternalSelect == LTemp) return;
-            else if(FInternalSelect < LTemp) throw new InvalidOperationException();
+            if(FInternalSelect == 0) return;
+            else if(FInternalSelect < 0) throw new InvalidOperationException();
         }
 
         private void SelectedTabItemChangedDelayTimer_Elapsed(object sender, ElapsedEventArgs e)
@@ -140,7 +139,7 @@ namespace Torritix.Tuning.Common.Applications.Tab
 
         public ITabItem FindTabItem(object aTag)
         {
-            var LResult = FTabItems.FirstOrDefault(x => ((TabItem)x).Tag.Equals(aTag));
+            var LResult = FTabItems.FirstOrDefault(x => x.Tag.Equals(aTag));
 
             return LResult;
         }
@@ -153,7 +152,7 @@ namespace Torritix.Tuning.Common.Applications.Tab
         {
             var LTabItem = new TabItem(aName, aShowAction, aCloseAction, aOrder, aTag, aVisible, aToolTip);
 
-            var LInsertNextTabItem = FTabItems.FirstOrDefault(x => ((TabItem)x).Order > aOrder);
+            var LInsertNextTabItem = FTabItems.FirstOrDefault(x => x.Order > aOrder);
             if (LInsertNextTabItem != null)
             {
                 int LIndex = FTabItems.IndexOf(LInsertNextTabItem);
