@@ -22,7 +22,7 @@ namespace Torritix.Tuning.Common.Applications.Controllers
     readonly DelegateCommand FGoToToadWorld;
     readonly DelegateCommand FGoToCommunity;
     readonly DelegateCommand FGoToAsOffline;
-    readonly DelegateCommand FGoToIuputtedURL;
+    readonly DelegateCommand FGoToInputtedURL;
     readonly DelegateCommand FDocumentLoadCompleted;
     private string linkHistory = "";
     private string LinksXML = "linksHistory.xml";
@@ -37,7 +37,7 @@ namespace Torritix.Tuning.Common.Applications.Controllers
       FGoToCommunity = new DelegateCommand(GoToCommunity);
       FGoToAsOffline = new DelegateCommand(GoToAsOffline);
       FDocumentLoadCompleted = new DelegateCommand(DocumentLoadCompleted);
-      FGoToIuputtedURL = new DelegateCommand(GoToInputtedURL, CanGoToInputtedURL);
+      FGoToInputtedURL = new DelegateCommand(GoToInputtedURL, CanGoToInputtedURL);
       AddWeakEventListener(FCommunityViewModel.Value, CommunityViewModelPropertyChanged);
     }
 
@@ -50,7 +50,7 @@ namespace Torritix.Tuning.Common.Applications.Controllers
       FCommunityViewModel.Value.CommandOffline = FGoToAsOffline;
       FCommunityViewModel.Value.CommandToadWorld = FGoToToadWorld;
       FCommunityViewModel.Value.CommandCommunity = FGoToCommunity;
-      FCommunityViewModel.Value.CommandGo = FGoToIuputtedURL;
+      FCommunityViewModel.Value.CommandGo = FGoToInputtedURL;
       LoadLinksHistoryXML();
     }
 

@@ -65,7 +65,7 @@ namespace Torritix.Tuning.Common.Applications.Services
             {
                 return result;
             }
-            result = FileNameValidattion(aFileName, out aReturnString);
+            result = FileNameValidation(aFileName, out aReturnString);
             if (result == PathValidateResult.NoErrorWarn)
             {
                 // A write needs an overwrite confirmation when the file exists, and a read
@@ -111,7 +111,7 @@ namespace Torritix.Tuning.Common.Applications.Services
         /// </summary>
         /// <param name="aPathString"></param>
         /// <returns></returns>
-        private PathValidateResult CheckFileNotExist(string aPathString, out string aErorrMessage)
+        private PathValidateResult CheckFileNotExist(string aPathString, out string aErrorMessage)
         {
             // Returns ErrorPopErrorWindow with FileNameInvalid when the file is missing, and
             // NoErrorWarn when it exists. FileInfo exceptions are reported with their own text.
@@ -120,17 +120,17 @@ namespace Torritix.Tuning.Common.Applications.Services
                 System.IO.FileInfo file = new System.IO.FileInfo(aPathString);
                 if (file.Exists == false)
                 {
-                    aErorrMessage = string.Format(rcString.FileNameInvalid,aPathString);
+                    aErrorMessage = string.Format(rcString.FileNameInvalid,aPathString);
                     return PathValidateResult.ErrorPopErrorWindow;
                 }
             }
             catch (Exception ex)
             {
-                aErorrMessage = ex.Message;
+                aErrorMessage = ex.Message;
                 return PathValidateResult.ErrorPopErrorWindow;
             }
 
-            aErorrMessage = null;
+            aErrorMessage = null;
 
             return PathValidateResult.NoErrorWarn;
 
@@ -141,7 +141,7 @@ namespace Torritix.Tuning.Common.Applications.Services
         /// </summary>
         /// <param name="aPathString"></param>
         /// <returns></returns>
-        private PathValidateResult CheckFileExist(string aPathString,object owner, out string aErorrMessage)
+        private PathValidateResult CheckFileExist(string aPathString,object owner, out string aErrorMessage)
         {
             // A missing file passes. An existing file triggers a Yes/No warning owned by owner.
             // Answering No returns ErrorWarnDoNotPopErrorWindow with a null message. Answering Yes
@@ -156,17 +156,14 @@ namespace Torritix.Tuning.Common.Applications.Services
                     bool confirmResult = FContainer.GetExportedValue<IShowMessageService>().ShowYesNoWarning(owner,"Warning", ConfirmReplace);
                     if (confirmResult == false)
                     {
-                        aErorrMessage = null;
+                        aErrorMessage = null;
                         return PathValidateResult.ErrorWarnDoNotPopErrorWindow;
                     }
                     else
                     {
                         if (file.IsReadOnly == true)
                         {
-                            string message = null;
-                            message = string.Format(rcString.ReadOnlyFile, GetFileName(aPathString));
-                            
-                            aErorrMessage = message;
+                            aErrorMessage = string.Format(rcString.ReadOnlyFile, GetFileName(aPathString));
                             return PathValidateResult.ErrorWarnDoNotPopErrorWindow;
                         }
                     }
@@ -176,11 +173,11 @@ namespace Torritix.Tuning.Common.Applications.Services
             {
                 // Any exception, including one from resolving or showing the message service,
                 // becomes ErrorPopErrorWindow with the exception text.
-                aErorrMessage = ex.Message;
+                aErrorMessage = ex.Message;
                 return PathValidateResult.ErrorPopErrorWindow;
             }
 
-            aErorrMessage = null;
+            aErrorMessage = null;
 
             return PathValidateResult.NoErrorWarn;
 
@@ -191,7 +188,7 @@ namespace Torritix.Tuning.Common.Applications.Services
         /// again. An exception from either step returns false. DirectoryValidation then replaces
         /// this message with its own.
         /// </summary>
-        private bool DirectoryCanWrite(string aPath, out string aEorrMsg)
+        private bool DirectoryCanWrite(string aPath, out string aErrMsg)
         {
             string FullPath = Path.GetFullPath(aPath) + Path.DirectorySeparatorChar;
             string randomFileName = FullPath + Path.GetRandomFileName();
@@ -200,12 +197,12 @@ namespace Torritix.Tuning.Common.Applications.Services
 
                 File.WriteAllText(randomFileName, randomFileName);
                 File.Delete(randomFileName);
-                aEorrMsg = null;
+                aErrMsg = null;
                 return true;
             }
             catch (Exception)
             {
-                aEorrMsg = rcString.CannotWriteTheDirectoryPleaseChangeOtherPath;
+                aErrMsg = rcString.CannotWriteTheDirectoryPleaseChangeOtherPath;
                 return false;
             }
         }
@@ -214,7 +211,7 @@ namespace Torritix.Tuning.Common.Applications.Services
         /// </summary>
         /// <param name="aPathString"></param>
         /// <returns></returns>
-        private PathValidateResult FileNameValidattion(string aPathString, out string aErrMsg)
+        private PathValidateResult FileNameValidation(string aPathString, out string aErrMsg)
         {
             // Checks the file part in three steps. An extension must exist, so "C:\Data\report"
             // fails. The name without its extension must not be blank after trimming, so "C:\Data\
@@ -363,7 +360,7 @@ namespace Torritix.Tuning.Common.Applications.Services
         /// </summary>
         /// <param name="aPath"></param>
         /// <returns></returns>
-        private bool DirectoryCanRead(string aPath, out string aEorrMsg)
+        private bool DirectoryCanRead(string aPath, out string aErrMsg)
         {
             string userName = WindowsIdentity.GetCurrent().Name;
 
@@ -376,7 +373,7 @@ namespace Torritix.Tuning.Common.Applications.Services
             }
             catch (Exception ex)
             {
-                aEorrMsg = ex.Message;
+                aErrMsg = ex.Message;
                 return false;
             }
             Queue<FileSystemRights> rightsQueue = new Queue<FileSystemRights>();
@@ -415,7 +412,7 @@ namespace Torritix.Tuning.Common.Applications.Services
                     case FileSystemRights.TakeOwnership:
                     case FileSystemRights.Synchronize:
                     case FileSystemRights.FullControl:
-                        aEorrMsg = null;
+                        aErrMsg = null;
                         return true;
                     case FileSystemRights.Read:
                     case FileSystemRights.ReadAndExecute:
@@ -426,11 +423,11 @@ namespace Torritix.Tuning.Common.Applications.Services
             }
             else
             {
-                aEorrMsg = null;
+                aErrMsg = null;
                 return true;
             }
 
-            aEorrMsg = string.Format(rcString.WithOutPremission, aPath);
+            aErrMsg = string.Format(rcString.WithOutPremission, aPath);
             return false;
         }
 
