@@ -86,7 +86,7 @@ namespace Quest.Tuning.Common.Applications.Tab
 
         public ITabItem FindTabItem(object aModule)
         {
-            var loTab = this.FTabItems.FirstOrDefault(x => (x as TabItem).Module.Equals(aModule));
+            var loTab = this.FTabItems.FirstOrDefault(x => x.Module.Equals(aModule));
             return loTab;
         }
 
@@ -97,7 +97,7 @@ namespace Quest.Tuning.Common.Applications.Tab
                 aToolTip);
 
             // Locate the appropriate location in the collection to insert the tab item
-            var tabItem = this.FTabItems.FirstOrDefault(x => (x as TabItem).Order > aOrder);
+            var tabItem = this.FTabItems.FirstOrDefault(x => x.Order > aOrder);
 
             if (tabItem != null)
             {
